@@ -8,6 +8,7 @@ using Facebook.Unity;
 using GooglePlayGames;
 using PlayFab;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -53,5 +54,35 @@ static class Play
     public static T Find<T>() where T : UnityEngine.Object
     {
         return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
+    }
+
+    /// <summary>Runs frames until the condition holds, for at most that many seconds of game time.</summary>
+    public static bool Until(Func<bool> condition, float seconds = 60)
+    {
+        for (int i = 0; i < seconds / Engine.Step && !condition(); i++)
+            Engine.Frame();
+        return condition();
+    }
+
+    /// <summary>Once the answers take a click, clicks the shown question's right answer, or a wrong one.</summary>
+    public static void Answer(bool right)
+    {
+        Button b1 = GameObject.Find("b1").GetComponent<Button>();
+        Assert.True(Until(() => b1.interactable), "no question to answer");
+        // A click during the question's entry is ignored, so it is tried again each frame.
+        Assert.True(Until(() =>
+        {
+            string pregunta = GameObject.Find("TextoPregunta").GetComponent<Text>().text;
+            string correcta = LocalizationManager.instance.GetPreguntas().preguntas.First(p => p.pregunta == pregunta).respuesta1;
+            Do("click " + new[] { "b1", "b2", "b3", "b4" }.First(b => (GameObject.Find(b).GetComponentInChildren<Text>().text == correcta) == right));
+            return !b1.interactable;
+        }, 5));
+    }
+
+    /// <summary>Waits until a question can be answered or the match has ended; true for a question.</summary>
+    public static bool Asked()
+    {
+        Until(() => GameObject.Find("b1").GetComponent<Button>().interactable || GameObject.Find("txtfinal").GetComponent<Text>().text != "");
+        return GameObject.Find("txtfinal").GetComponent<Text>().text == "";
     }
 }
