@@ -278,7 +278,6 @@ namespace UnityEngine
         internal int index;
 
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 

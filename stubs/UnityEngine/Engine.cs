@@ -130,7 +130,6 @@ namespace UnityEngine
                 {
                     RequestLoad(asyncLoad.index, true);
                     asyncLoad.progress = 1;
-                    asyncLoad.isDone = true;
                     asyncLoad = null;
                 }
             }

@@ -17,13 +17,11 @@ namespace UnityEngine.Networking
 
     public static class NetworkServer
     {
-        public static bool active { get; private set; }
         public static List<NetworkConnection> connections { get; } = new List<NetworkConnection>();
         public static List<GameObject> spawned { get; } = new List<GameObject>();
 
         public static bool Listen(int serverPort)
         {
-            active = true;
             foreach (NetworkBehaviour b in Object.FindObjectsOfType<NetworkBehaviour>())
                 b.OnStartServer();
             return true;
@@ -33,7 +31,6 @@ namespace UnityEngine.Networking
 
         internal static void Reset()
         {
-            active = false;
             connections.Clear();
             spawned.Clear();
         }

@@ -28,8 +28,6 @@ namespace UnityEngine
 
         internal Object CloneShallow() { return (Object)MemberwiseClone(); }
 
-        public static T Instantiate<T>(T original) where T : Object { return Engine.Clone(original); }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Engine.Clone(original);

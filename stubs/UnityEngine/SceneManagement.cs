@@ -11,7 +11,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int index) { this.index = index; }
 
         public string name { get { return Engine.SceneName(index); } }
-        public int buildIndex { get { return index; } }
         public bool isLoaded { get { return Engine.loaded.Contains(index); } }
     }
 
