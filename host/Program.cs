@@ -75,12 +75,19 @@ public static class Program
 
     static void Click(string name)
     {
-        Toggle toggle = Usable<Toggle>(name);
-        Button button = toggle == null ? Usable<Button>(name) : null;
-        if (toggle != null)
-            toggle.isOn = !toggle.isOn;
-        else if (button != null)
-            button.onClick.Invoke();
+        GameObject go = GameObject.Find(name);
+        if (go != null && go.GetComponent<Toggle>() != null)
+        {
+            Toggle toggle = Usable<Toggle>(name);
+            if (toggle != null)
+                toggle.isOn = !toggle.isOn;
+        }
+        else
+        {
+            Button button = Usable<Button>(name);
+            if (button != null)
+                button.onClick.Invoke();
+        }
     }
 
     /// <summary>The active, enabled, interactable widget with that name, in no group that blocks it.</summary>
@@ -88,10 +95,7 @@ public static class Program
     {
         GameObject go = GameObject.Find(name);
         T widget = go == null ? null : go.GetComponent<T>();
-        if (widget == null)
-            return null;
-        bool blocked = go.GetComponentsInParent<CanvasGroup>().Any(g => !g.interactable);
-        if (widget.enabled && widget.interactable && !blocked)
+        if (widget != null && widget.enabled && widget.interactable && !go.GetComponentsInParent<CanvasGroup>().Any(g => !g.interactable))
             return widget;
         Console.WriteLine(name + " can't be used now");
         return null;
