@@ -12,8 +12,6 @@ public class AuthenticationValues
 {
     public CustomAuthenticationType AuthType { get; set; } = CustomAuthenticationType.None;
     public string AuthGetParameters { get; set; }
-    public string Token { get; set; }
-    public string UserId { get; set; }
 
     /// <summary>Adds key=value, escaped, to the query string in AuthGetParameters.</summary>
     public void AddAuthParameter(string key, string value)
