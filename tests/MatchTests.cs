@@ -32,6 +32,13 @@ public class MatchTests
             Assert.Equal(int.Parse(Play.Shown(show, side + "points")) + int.Parse(Play.Shown(show, side + "bonus")), int.Parse(Play.Shown(show, side + "total")));
     }
 
+    /// <summary>Waits for the end screen's totals; the show then.</summary>
+    static string EndScreen()
+    {
+        Assert.True(Play.Until(() => Play.Shown(Play.Do("show"), "yourtotal") != null));
+        return Play.Do("show");
+    }
+
     [Fact]
     public void The_question_bank_draws_distinct_indexes_of_one_difficulty_and_lists_difficulty_1_first()
     {
@@ -63,8 +70,7 @@ public class MatchTests
         Assert.Equal(new object[] { local.getTime(), 20, 0, 1, true, false }, PhotonCloud.Sent(local.photonView));
         // The rival misses three times: it has ended with fewer points.
         PhotonCloud.Send(rival.photonView, 12f, 0, 3, 3, true, false);
-        Assert.True(Play.Until(() => Play.Shown(Play.Do("show"), "yourtotal") != null));
-        string show = Play.Do("show");
+        string show = EndScreen();
         AssertEndScreen(show, "You win!");
         Assert.Equal(new[] { "20", "0", "120" }, new[] { Play.Shown(show, "yourpoints"), Play.Shown(show, "rivalpoints"), Play.Shown(show, "rivalbonus") });
     }
@@ -85,8 +91,7 @@ public class MatchTests
         Play.Do("wait 0.5");
         Assert.True(local.isEnded());
         PhotonCloud.Send(rival.photonView, local.getTime() + rivalMoreTime, rivalPoints, 3, 3, true, false);
-        Assert.True(Play.Until(() => Play.Shown(Play.Do("show"), "yourtotal") != null));
-        AssertEndScreen(Play.Do("show"), result);
+        AssertEndScreen(EndScreen(), result);
     }
 
     [Fact]
@@ -121,8 +126,7 @@ public class MatchTests
         Assert.Equal("GameIA", Play.Shown(Play.Do("wait 3", "show"), "scene"));
         while (Play.Asked())
             Play.Answer(true);
-        Assert.True(Play.Until(() => Play.Shown(Play.Do("show"), "yourtotal") != null));
-        string show = Play.Do("show");
+        string show = EndScreen();
         AssertEndScreen(show, Play.Shown(show, "txtfinal"));
         Assert.Equal("Menu", Play.Shown(Play.Do("click goMenu", "wait 3", "show"), "scene"));
         Assert.Null(Play.Find<GameManagerIA>());
@@ -135,8 +139,7 @@ public class MatchTests
         Play.Do("wait 6", "click jugar", "wait 12");
         for (int i = 0; i < 3; i++)
             Play.Answer(false);
-        Assert.True(Play.Until(() => Play.Shown(Play.Do("show"), "yourtotal") != null));
-        AssertEndScreen(Play.Do("show"), "You lose!");
+        AssertEndScreen(EndScreen(), "You lose!");
     }
 
     [Theory]

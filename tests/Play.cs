@@ -36,6 +36,9 @@ static class Play
         Program.Start();
     }
 
+    /// <summary>All that the game printed since the start.</summary>
+    public static string Printed { get { return output.ToString(); } }
+
     /// <summary>Runs the actions; gives what was printed meanwhile.</summary>
     public static string Do(params string[] actions)
     {

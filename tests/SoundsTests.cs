@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -7,36 +5,25 @@ public class SoundsTests
 {
     static readonly string[] All = { "boton", "music", "aplause", "boo" };
 
-    // A fresh start whose prints go to the returned log.
-    static StringWriter Start()
+    // From the Menu (after the option) to a match against the computer: a right answer, three wrong, its end.
+    static string Match(string option)
     {
         Play.Start();
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        return log;
-    }
-
-    // From the Menu (after the option) to a match against the computer: a right answer, three wrong, its end.
-    static StringWriter Match(string option)
-    {
-        StringWriter log = Start();
         Play.Do("wait 6", option, "click jugar", "wait 11");
         Play.Answer(true);
         for (int i = 0; i < 3; i++)
             Play.Answer(false);
         Assert.False(Play.Asked());
-        return log;
+        return Play.Printed;
     }
 
     [Fact]
     public void A_match_plays_music_and_its_sounds_and_its_end_stops_the_music()
     {
-        StringWriter log = Match("wait 0");
-        Assert.All(All, s => Assert.Contains("sound: " + s, log.ToString()));
-        Assert.Contains("sound stopped: music", log.ToString());
-        log.GetStringBuilder().Clear();
-        Play.Do("wait 30");
-        Assert.DoesNotContain("sound: music", log.ToString());
+        string log = Match("wait 0");
+        Assert.All(All, s => Assert.Contains("sound: " + s, log));
+        Assert.Contains("sound stopped: music", log);
+        Assert.DoesNotContain("sound: music", Play.Do("wait 30"));
     }
 
     [Theory]
@@ -44,18 +31,18 @@ public class SoundsTests
     [InlineData("tsonidos", "boton", "aplause", "boo")]
     public void An_option_turned_off_silences_its_sounds(string option, params string[] silenced)
     {
-        string log = Match("click " + option).ToString();
+        string log = Match("click " + option);
         Assert.All(All, s => Assert.Equal(!silenced.Contains(s), log.Contains("sound: " + s)));
     }
 
     [Fact]
     public void The_music_plays_every_track_in_shuffled_order()
     {
-        StringWriter log = Start();
+        Play.Start();
         Play.Do("wait 6", "click jugar", "wait 11");
         while (Play.Asked())
             Play.Answer(true);
-        string[] tracks = log.ToString().Split('\n').Where(l => l.StartsWith("sound: music")).ToArray();
+        string[] tracks = Play.Printed.Split('\n').Where(l => l.StartsWith("sound: music")).ToArray();
         // The first two come from one order; the next order may start with any track.
         Assert.NotEqual(tracks[0], tracks[1]);
         Assert.Equal(3, tracks.Distinct().Count());

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
@@ -13,12 +11,10 @@ public class SpawnerTests
         GenerarPreguntas spawner = new GameObject("GenerarPreguntas").AddComponent<GenerarPreguntas>();
         spawner.preguntasPrefab = Engine.Prefab("Preguntas");
         NetworkServer.connections.Add(new NetworkConnection());
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
         NetworkServer.Listen(7777);
         GameObject spawned = Assert.Single(NetworkServer.spawned);
         Assert.Equal("Preguntas", spawned.name);
         Assert.NotSame(spawner.preguntasPrefab, spawned);
-        Assert.Contains("CONEXIONES ACTUALES EN EL SERVIDOR=1", log.ToString());
+        Assert.Contains("CONEXIONES ACTUALES EN EL SERVIDOR=1", Play.Printed);
     }
 }
