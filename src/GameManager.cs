@@ -424,9 +424,9 @@ public class GameManager : Photon.PunBehaviour
                 else
                 {
                     // The rival has finished every question; the local player wins only by being
-                    // ahead on points or on remaining time. Otherwise the local player stays
-                    // paused here.
-                    if (rival.isEnded() && (local.getPoints() > rival.getPoints() || local.getTime() > rival.getTime()))// rival termino todo sus preguntas
+                    // ahead on points, or level on points and ahead on remaining time. Otherwise
+                    // the local player stays paused here.
+                    if (rival.isEnded() && (local.getPoints() > rival.getPoints() || (local.getPoints() == rival.getPoints() && local.getTime() > rival.getTime())))// rival termino todo sus preguntas
                     {
                         // ganaste winner!!!
                         win(true);
@@ -1087,10 +1087,10 @@ public class GameManager : Photon.PunBehaviour
         crearLog("disconected");
         if (!IA)
         {
-            // After a drop in an online game, return to the menu only if the local player had
-            // already finished. Otherwise Update keeps retrying through Connect and
-            // ReconnectAndRejoin.
-            if (this.local.isEnded())
+            // After a drop in an online game, return to the menu only if the local player was not
+            // loaded yet or had already finished. Otherwise Update keeps retrying through Connect
+            // and ReconnectAndRejoin.
+            if (this.local == null || this.local.isEnded())
             {
                 loadMenu();
             }

@@ -288,16 +288,17 @@ public class GameManagerIA : MonoBehaviour {
           {
             rival.fallar();
           }
-          // The rival pauses once it has answered more questions than the local side. It resumes
-          // only when the counts are equal, so it stays at most one question ahead.
-          if (local.getRespondidas() < rival.getRespondidas())
+          // The rival pauses once it has answered more questions than the local side, or once it
+          // is finished. While the local side plays, it resumes only when the counts are equal, so
+          // it stays at most one question ahead; once the local side is finished, it plays on.
+          if (local.getRespondidas() < rival.getRespondidas() || rival.isEnded())
           {
             rival.setPaused(true);
           }
         }
       }
       else
-      if(local.getRespondidas()==rival.getRespondidas())
+      if(!rival.isEnded() && (local.getRespondidas()==rival.getRespondidas() || local.isEnded()))
       {
         rival.setPaused(false);
       }
@@ -350,9 +351,9 @@ public class GameManagerIA : MonoBehaviour {
         {
           if (rival.isEnded())
           {
-            // Against a finished rival, the local side wins on either more points or more time
-            // left, even if it is behind on the other.
-            if(local.getPoints() > rival.getPoints() || local.getTime() > rival.getTime())
+            // Against a finished rival, the local side wins on more points, or on equal points
+            // and more time left.
+            if(local.getPoints() > rival.getPoints() || (local.getPoints() == rival.getPoints() && local.getTime() > rival.getTime()))
             {
               win(true);
             }else

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -95,6 +96,15 @@ public class MatchTests
     }
 
     [Fact]
+    public void Behind_on_points_against_a_rival_out_of_time_the_local_player_plays_on()
+    {
+        SPlayer rival = StartOnlineMatch();
+        Play.Answer(false);
+        PhotonCloud.Send(rival.photonView, 0f, 20, 0, 1, true, false);
+        Assert.True(Play.Asked());
+    }
+
+    [Fact]
     public void Escape_twice_leaves_the_online_match_for_the_menu()
     {
         StartOnlineMatch();
@@ -119,6 +129,15 @@ public class MatchTests
     }
 
     [Fact]
+    public void Dropped_while_waiting_for_a_rival_the_game_returns_to_the_menu()
+    {
+        Play.Start();
+        Play.Do("wait 6", "click jugar", "wait 1");
+        Assert.True(PhotonNetwork.inRoom);
+        Assert.Equal("Menu", Play.Shown(Play.Do("net off", "wait 3", "show"), "scene"));
+    }
+
+    [Fact]
     public void Alone_for_10_s_the_game_plays_the_computer_to_the_end_screen_and_goMenu_returns()
     {
         Play.Start();
@@ -139,6 +158,16 @@ public class MatchTests
         Play.Do("wait 6", "click jugar", "wait 12");
         for (int i = 0; i < 3; i++)
             Play.Answer(false);
+        AssertEndScreen(EndScreen(), "You lose!");
+    }
+
+    [Fact]
+    public void Out_of_time_against_a_computer_one_answer_ahead_and_level_on_points_the_match_still_ends()
+    {
+        Play.Start();
+        Play.Do("wait 6", "click jugar", "wait 12");
+        // The computer always misses; the local player answers nothing.
+        typeof(GameManagerIA).GetField("porcentajeAcierto", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Play.Find<GameManagerIA>(), -1f);
         AssertEndScreen(EndScreen(), "You lose!");
     }
 
