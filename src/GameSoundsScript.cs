@@ -37,8 +37,8 @@ public class GameSoundsScript : MonoBehaviour
   }
 
   /// <summary>
-  /// Builds a random order of music track indices with no repeats by retrying picks. This always
-  /// finishes, because a free index always remains.
+  /// Builds a random order of music track indices with no repeats by retrying picks, and plays its
+  /// first track. This always finishes, because a free index always remains.
   /// </summary>
   private void randomizar() {
     randomList = new List<int>();
@@ -50,6 +50,7 @@ public class GameSoundsScript : MonoBehaviour
       randomList.Add(random);
     }
     playing = true;
+    if (musicaActiva && randomList.Count > 0) music[randomList[0]].Play();
   }
 
   public void reproducirMusic() {

@@ -47,4 +47,13 @@ public class SoundsTests
         Assert.NotEqual(tracks[0], tracks[1]);
         Assert.Equal(3, tracks.Distinct().Count());
     }
+
+    [Fact]
+    public void A_single_track_plays_again_when_it_ends()
+    {
+        Play.Start();
+        Play.Do("wait 6");
+        GameSoundsScript.instance.music.RemoveRange(1, 2);
+        Assert.Equal(2, Play.Do("click jugar", "wait 40").Split('\n').Count(l => l == "sound: music0"));
+    }
 }
