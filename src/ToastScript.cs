@@ -23,7 +23,7 @@ public class ToastScript : MonoBehaviour {
         time = 1;
         text.text = s;
         gameObject.SetActive(true);
-        QualitySettings.SetQualityLevel(0);
+        QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("graficos", 2));
     }
 
 }

@@ -18,6 +18,8 @@ public class UiPartsTests
                 frames++;
         }
         Assert.InRange(frames, 19, 21);
+        // The graphics option (High by default) stays.
+        Assert.Equal(2, QualitySettings.GetQualityLevel());
     }
 
     [Fact]
