@@ -580,6 +580,7 @@ public class UserLoad : MonoBehaviour
         facebook_txt_user.text = string.Empty;
 
         google_nam_anim.SetBool("conectado", false);
+        facebook_nam_anim.SetBool("conectado", false);
         iconoUser.sprite = iconoUserOff;
 
         if (!object.Equals(User.instance, null))
@@ -650,7 +651,7 @@ public class UserLoad : MonoBehaviour
     }
 
     /// <summary>
-    /// The screen shows the new nickname before PlayFab replies.
+    /// The screen shows the new nickname before PlayFab replies, and the input again if it fails.
     /// </summary>
     void SubmitNick(string nick)
     {
@@ -663,7 +664,7 @@ public class UserLoad : MonoBehaviour
             DisplayName = nick
         };
         PlayFabClientAPI.UpdateUserTitleDisplayName(req, delegate (UpdateUserTitleDisplayNameResult obj) {}
-        , (PlayFabError obj) => {});
+        , (PlayFabError obj) => { txtnick.gameObject.SetActive(false); inick.gameObject.SetActive(true); });
     }
 
     private void OnLoginFailure(PlayFabError error)
