@@ -112,6 +112,7 @@ public class StartupManager : MonoBehaviour
         // opacity, so the switch happens behind it. This needs alpha to reach exactly 1.
         yield return new WaitUntil(() => fadeimg.alpha == 1);
         operation.allowSceneActivation = true;
+        yield return new WaitUntil(() => SceneManager.GetSceneByName("Menu").isLoaded);
         SceneManager.SetActiveScene(SceneManager.GetSceneByName("Menu"));
     }
 
