@@ -44,7 +44,7 @@ internal class SPlayerIA
   {
     points += recompensa;
     // Each right answer adds 5 seconds of bonus time.
-    time += 5 + 0;
+    time += 5;
     respondidas += 1;
     // Any answer restarts the countdown with a new 3 to 5 s delay.
     randomizado = Random.Range(3f, 5f);
@@ -94,7 +94,7 @@ internal class SPlayerIA
 
   public bool isEnded()
   {
-    if (this.time <= 0 || falladas >= 3)
+    if (this.time <= 0 || falladas >= GameManagerIA.MAXFALLADAS)
       return true;
     else
       return false;
@@ -316,7 +316,7 @@ public class GameManagerIA : MonoBehaviour {
       } else
       {
         //Si el tiempo de alguno de los juegos se acaba no puede responder mas
-        if (local.getTime() <= 0 || local.getFalladas()>=3)
+        if (local.getTime() <= 0 || local.getFalladas()>=MAXFALLADAS)
         {
           if (rival.getPoints() > local.getPoints())
           {
@@ -324,7 +324,7 @@ public class GameManagerIA : MonoBehaviour {
           }
           else
           {
-            if (rival.getTime() <= 0 || rival.getFalladas() >= 3)
+            if (rival.getTime() <= 0 || rival.getFalladas() >= MAXFALLADAS)
             {
               if (rival.getPoints() < local.getPoints())
               {
@@ -360,7 +360,7 @@ public class GameManagerIA : MonoBehaviour {
             {
               // The next question starts only when the rival is not behind in answers, or can no
               // longer answer.
-              if(local.getRespondidas() <= rival.getRespondidas() || rival.getTime() <= 0 || rival.getFalladas() >= 3)
+              if(local.getRespondidas() <= rival.getRespondidas() || rival.getTime() <= 0 || rival.getFalladas() >= MAXFALLADAS)
               {
                 if (!saliendo && !entrando)
                   animateSalida();
@@ -370,7 +370,7 @@ public class GameManagerIA : MonoBehaviour {
             }
           }else
           {
-            if (local.getRespondidas() <= rival.getRespondidas() || rival.getTime()<=0 || rival.getFalladas() >= 3)
+            if (local.getRespondidas() <= rival.getRespondidas() || rival.getTime()<=0 || rival.getFalladas() >= MAXFALLADAS)
             {
               if (!saliendo && !entrando)
                 animateSalida();

@@ -119,6 +119,6 @@ public class SPlayer : Photon.MonoBehaviour, IPunObservable
 
     public bool isEnded()
     {
-        return this.time <= 0 || falladas >= 3;
+        return this.time <= 0 || falladas >= GameManager.MAXFALLADAS;
     }
 }
