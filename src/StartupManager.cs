@@ -32,14 +32,14 @@ public class StartupManager : MonoBehaviour
 	    }
 
 	    loadingtext.text = LocalizationManager.instance.GetLocalizedValue("LoadingUser");
-	    var conexion = PlayerPrefs.GetInt("key_const",0);
+	    var conexion = PlayerPrefs.GetInt(UserLoad.KEY_CONEXION, UserLoad.CONEXION_NONE);
         Debug.Log("conexion="+conexion);
 	    slider.value = 0.2f;
-        // The key_const values are 0 for device, 1 for Facebook and 2 for Google. Any other value
+        // CONEXION_NONE signs in with the device. Any value that is not one of UserLoad's kinds
         // matches no case, so neither sign-in nor scene loading starts.
         switch (conexion)
 	    {
-	        case 0:
+	        case UserLoad.CONEXION_NONE:
 	            Debug.Log("none");
 	            // When offline, hasInternet also shows a toast, and the menu loads without any
 	            // sign-in.
@@ -53,7 +53,7 @@ public class StartupManager : MonoBehaviour
                 }
 	            break;
 
-            case 1:
+            case UserLoad.CONEXION_FACEBOOK:
 	            Debug.Log("facebook");
 	            if (hasInternet())
 	            {
@@ -65,7 +65,7 @@ public class StartupManager : MonoBehaviour
 	            }
                 break;
 
-            case 2:
+            case UserLoad.CONEXION_GOOGLE:
 	            Debug.Log("google");
                 if (hasInternet())
 	            {
