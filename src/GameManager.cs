@@ -767,12 +767,12 @@ public class GameManager : Photon.PunBehaviour
 
         // Convert.ToInt32 throws on a malformed entry, so the room property must hold only
         // integers separated by commas.
-        var indi = ind1.ConvertAll<int>(i => Convert.ToInt32(i));
-        var indid = ind2.ConvertAll<int>(i => Convert.ToInt32(i));
-        var indid3 = ind3.ConvertAll<int>(i => Convert.ToInt32(i));
-        var indid4 = ind4.ConvertAll<int>(i => Convert.ToInt32(i));
+        var preguntas1 = ind1.ConvertAll<int>(i => Convert.ToInt32(i));
+        var preguntas2 = ind2.ConvertAll<int>(i => Convert.ToInt32(i));
+        var preguntas3 = ind3.ConvertAll<int>(i => Convert.ToInt32(i));
+        var preguntas4 = ind4.ConvertAll<int>(i => Convert.ToInt32(i));
 
-        sinresponder = LocalizationManager.instance.GetPreguntas().getQuestions(indi, indid, indid3, indid4);
+        sinresponder = LocalizationManager.instance.GetPreguntas().getQuestions(preguntas1, preguntas2, preguntas3, preguntas4);
 
         animateEntrada();
         MostrarElementos();
@@ -1236,36 +1236,36 @@ public class GameManager : Photon.PunBehaviour
     {
         // master client create the random question indexes
         ExitGames.Client.Photon.Hashtable props = new ExitGames.Client.Photon.Hashtable();
-        var indi = new List<int>();
-        var indid = new List<int>();
-        var indid3 = new List<int>();
-        var indid4 = new List<int>();
+        var preguntas1 = new List<int>();
+        var preguntas2 = new List<int>();
+        var preguntas3 = new List<int>();
+        var preguntas4 = new List<int>();
         foreach (int i in LocalizationManager.instance.GetPreguntas().getRandomIndex1(MAXPREGUNTAS))
         {
-            indi.Add(i);
+            preguntas1.Add(i);
         }
         foreach (int i in LocalizationManager.instance.GetPreguntas().getRandomIndex2(MAXPREGUNTAS))
         {
-            indid.Add(i);
+            preguntas2.Add(i);
         }
         foreach (int i in LocalizationManager.instance.GetPreguntas().getRandomIndex3(MAXPREGUNTAS))
         {
-            indid3.Add(i);
+            preguntas3.Add(i);
         }
         foreach (int i in LocalizationManager.instance.GetPreguntas().getRandomIndex4(MAXPREGUNTAS))
         {
-            indid4.Add(i);
+            preguntas4.Add(i);
         }
-        var ind = indi.ConvertAll<string>(i => i.ToString());
-        var indi2 = indid.ConvertAll<string>(i => i.ToString());
-        var indi3 = indid3.ConvertAll<string>(i => i.ToString());
-        var indi4 = indid4.ConvertAll<string>(i => i.ToString());
+        var ind1 = preguntas1.ConvertAll<string>(i => i.ToString());
+        var ind2 = preguntas2.ConvertAll<string>(i => i.ToString());
+        var ind3 = preguntas3.ConvertAll<string>(i => i.ToString());
+        var ind4 = preguntas4.ConvertAll<string>(i => i.ToString());
         // Each list is stored as a comma-separated string, for example "3,17,42". empezar splits
         // and parses these keys, so the key names and format must match on both sides.
-        props.Add("indpreguntas1", string.Join(",", ind.ToArray()));
-        props.Add("indpreguntas2", string.Join(",", indi2.ToArray()));
-        props.Add("indpreguntas3", string.Join(",", indi3.ToArray()));
-        props.Add("indpreguntas4", string.Join(",", indi4.ToArray()));
+        props.Add("indpreguntas1", string.Join(",", ind1.ToArray()));
+        props.Add("indpreguntas2", string.Join(",", ind2.ToArray()));
+        props.Add("indpreguntas3", string.Join(",", ind3.ToArray()));
+        props.Add("indpreguntas4", string.Join(",", ind4.ToArray()));
         PhotonNetwork.room.SetCustomProperties(props);
     }
 

@@ -815,15 +815,15 @@ public class GameManagerIA : MonoBehaviour {
     int userpoints = local.getPoints();
     int rivalpoints = rival.getPoints();
     // The time bonus is 10 points per remaining second, truncated. For example, 7.8 s gives 78.
-    int userbonust = (int)(local.getTime() * 10);
-    int rivalbonust = (int)(rival.getTime() * 10);
-    int totaluser = local.getPoints() + userbonust;
-    int totalrival = rival.getPoints() + rivalbonust;
+    int userbonus = (int)(local.getTime() * 10);
+    int rivalbonus = (int)(rival.getTime() * 10);
+    int totaluser = local.getPoints() + userbonus;
+    int totalrival = rival.getPoints() + rivalbonus;
 
     endcanvas.transform.Find("Resultado").Find( "yourpoints").GetComponent<Text>().text = userpoints.ToString();
     endcanvas.transform.Find("Resultado").Find( "rivalpoints").GetComponent<Text>().text =  rivalpoints.ToString();
-    endcanvas.transform.Find("Resultado").Find( "yourbonus").GetComponent<Text>().text = userbonust.ToString();
-    endcanvas.transform.Find("Resultado").Find( "rivalbonus").GetComponent<Text>().text = rivalbonust.ToString();
+    endcanvas.transform.Find("Resultado").Find( "yourbonus").GetComponent<Text>().text = userbonus.ToString();
+    endcanvas.transform.Find("Resultado").Find( "rivalbonus").GetComponent<Text>().text = rivalbonus.ToString();
     endcanvas.transform.Find("Resultado").Find( "yourtotal").GetComponent<Text>().text = totaluser.ToString();
     endcanvas.transform.Find("Resultado").Find( "rivaltotal").GetComponent<Text>().text = totalrival.ToString();
   }

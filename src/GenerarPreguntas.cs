@@ -19,10 +19,10 @@ public class GenerarPreguntas : NetworkBehaviour {
     GameObject preguntasgo = Instantiate(preguntasPrefab, pos, rot);
     NetworkServer.Spawn(preguntasgo);
     Debug.Log("-----------------------------CONEXIONES ACTUALES EN EL SERVIDOR=" +NetworkServer.connections.Count);
-    StartCoroutine( MyCoroutine());
+    StartCoroutine( esperarConexiones());
   }
 
-  IEnumerator MyCoroutine(){
+  IEnumerator esperarConexiones(){
     // Polls once per second until at least two connections exist. Nothing else happens afterwards.
     while (NetworkServer.connections.Count<2) {
       yield return new WaitForSeconds(1);}

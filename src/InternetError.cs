@@ -17,10 +17,10 @@ public class InternetError : MonoBehaviour
       string message = LocalizationManager.instance.GetLocalizedValue("internet_error");
       GUIContent content = new GUIContent(message);
       // GUI.skin.box is the shared style, so these changes apply to every box drawn with the skin.
-      GUIStyle gUIStyle = GUI.skin.box;
-      gUIStyle.alignment = TextAnchor.MiddleCenter;
-      Vector2 messageSize = gUIStyle.CalcSize(content);
-      gUIStyle.fontSize = (int)(60.0f * Screen.width / 1920);
+      GUIStyle style = GUI.skin.box;
+      style.alignment = TextAnchor.MiddleCenter;
+      Vector2 messageSize = style.CalcSize(content);
+      style.fontSize = (int)(60.0f * Screen.width / 1920);
       Rect rectMessage = new Rect(Screen.width / 2 - messageSize.x * 1.2f / 2, Screen.height - messageSize.y * 6f, 1.2f * messageSize.x, 2 * messageSize.y);
       GUI.Box(rectMessage, message);
     }
@@ -29,10 +29,10 @@ public class InternetError : MonoBehaviour
     {
       string message = LocalizationManager.instance.GetLocalizedValue("conectando");
       GUIContent content = new GUIContent(message);
-      GUIStyle gUIStyle = GUI.skin.box;
-      gUIStyle.alignment = TextAnchor.MiddleCenter;
-      Vector2 messageSize = gUIStyle.CalcSize(content);
-      gUIStyle.fontSize = (int)(60.0f * Screen.width / 1920);
+      GUIStyle style = GUI.skin.box;
+      style.alignment = TextAnchor.MiddleCenter;
+      Vector2 messageSize = style.CalcSize(content);
+      style.fontSize = (int)(60.0f * Screen.width / 1920);
       Rect rectMessage = new Rect(Screen.width / 2 - messageSize.x * 1.2f / 2, Screen.height - messageSize.y * 6f, 1.2f * messageSize.x, 2 * messageSize.y);
       GUI.Box(rectMessage, message);
     }
