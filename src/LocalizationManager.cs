@@ -78,7 +78,6 @@ public class LocalizationManager : MonoBehaviour {
             // Blocks the main thread until the file is read.
             while (!reader.isDone){}
 
-            string file = reader.text;
             // After an Android load, missing keys show this file path instead of the default
             // message.
             missingTextString = filePath;

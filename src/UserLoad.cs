@@ -252,8 +252,6 @@ public class UserLoad : MonoBehaviour
         {
             if (success)
             {
-                string authCode = PlayGamesPlatform.Instance.GetServerAuthCode();
-
                 linkGoogle();
             }
             else

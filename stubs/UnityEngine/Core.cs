@@ -216,7 +216,6 @@ namespace UnityEngine
 
         public bool isDone { get { return true; } }
         public byte[] bytes { get; private set; }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 
     public static class Screen
