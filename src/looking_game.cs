@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class looking_game : MonoBehaviour {
 
     public Text looking;
-    int points;
+    int dots;
     float time;
 
 	// Use this for initialization
@@ -20,11 +20,11 @@ public class looking_game : MonoBehaviour {
         if (time > 0.5)
         {
             time = 0;
-            points++;
-            if (points > 3)
-                points = 0;
+            dots++;
+            if (dots > 3)
+                dots = 0;
             string msg = LocalizationManager.instance.GetLocalizedValue("looking_for_game");
-            for (int i = 0; i < points; i++)
+            for (int i = 0; i < dots; i++)
                 msg += ".";
             looking.text = msg;
         }
