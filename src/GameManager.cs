@@ -166,10 +166,6 @@ public class GameManager : Photon.PunBehaviour
     /// </summary>
     string _gameVersion = "0.1";
 
-	public GameManager () 
-    {
-	}
-	
     /// <summary>
     /// MonoBehaviour method called on GameObject by Unity during initialization phase.
     /// </summary>

@@ -19,8 +19,6 @@ public class User: MonoBehaviour
 	//Facebook
 	private string facebook_id, facebook_name;
 
-	public User(){}
-
 	/// <summary>
 	/// Keeps the first instance passed in as the shared one; any later different instance is
 	/// destroyed, so every caller should go through instance after calling this.

@@ -16,11 +16,6 @@ public class optionsScript : MonoBehaviour
 
 	public Toggle tsonidos, tmusica;
 
-	public optionsScript()
-	{
-
-	}
-
 	private void Awake()
 	{
 		tierGraficos = new List<GraphicsTier>();
